@@ -23,7 +23,7 @@ namespace Example
             using (GreetingForm form = new GreetingForm())
             {
                 StringsManager.LocalizeControl(typeof(Strings), form, typeof(GreetingForm));
-                Console.WriteLine("Form: " + form.Text + ", button: " + form.OkButtonText);
+                Console.WriteLine("Form: " + form.Text + ", button: " + form.m_okButton.Text);
             }
             PropertyDescriptor greeting = TypeDescriptor.GetProperties(typeof(GreetingForm))["Greeting"];
             Console.WriteLine("Category: " + greeting.Category + ", description: " + greeting.Description);
@@ -61,12 +61,7 @@ namespace Example
     /// </summary>
     class GreetingForm : Form
     {
-        private Button m_okButton = new Button();
-
-        public string OkButtonText
-        {
-            get { return m_okButton.Text; }
-        }
+        internal Button m_okButton = new Button();
 
         [C1Category(typeof(Strings), "Greeting", "Greeting")]
         [C1Description(typeof(Strings), "Greeting", "The words the form greets with")]
