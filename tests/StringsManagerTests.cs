@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Resources;
 using C1.Win.Localization;
 using Xunit;
 
