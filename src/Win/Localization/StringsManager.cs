@@ -86,7 +86,7 @@ namespace C1.Win.Localization
 			{
 				// The first class named Strings that has readable static ResourceManager and
 				// UICulture properties becomes the fallback for strings types that lack them.
-				if (type.IsClass && type.Name == c_StringsClassName)
+				if (type != null && type.IsClass && type.Name == c_StringsClassName)
 				{
 					s_ResourceManagerPI =
 						type.GetProperty(c_ResourceManagerPropertyName, BindingFlags.Static | BindingFlags.Public);
