@@ -432,16 +432,16 @@ namespace C1.Win.Localization
 				return null;
 			}
 
-			Assembly satélliteAssembly;
+			Assembly satelliteAssembly;
 			if (s_InternalGetSatelliteAssemblyMI == null)
 			{
 				try
 				{
-					satélliteAssembly = assembly.GetSatelliteAssembly(culture);
+					satelliteAssembly = assembly.GetSatelliteAssembly(culture);
 				}
 				catch
 				{
-					satélliteAssembly = null;
+					satelliteAssembly = null;
 				}
 			}
 			else
@@ -450,14 +450,14 @@ namespace C1.Win.Localization
 				{
 					try
 					{
-						satélliteAssembly = (Assembly)s_InternalGetSatelliteAssemblyMI.Invoke(
+						satelliteAssembly = (Assembly)s_InternalGetSatelliteAssemblyMI.Invoke(
 							assembly,
 							new object[] { culture, null, false }
 						);
 					}
 					catch
 					{
-						satélliteAssembly = null;
+						satelliteAssembly = null;
 					}
 				}
 				else
@@ -474,15 +474,15 @@ namespace C1.Win.Localization
 						Object blank = Enum.GetValues(s_StackCrawlMarkType).GetValue(0);
 						object[] param =
 							new object[] { simpleName + ".resources", culture, null, false, blank };
-						satélliteAssembly = (Assembly)s_InternalGetSatelliteAssemblyMI.Invoke(assembly, param);
+						satelliteAssembly = (Assembly)s_InternalGetSatelliteAssemblyMI.Invoke(assembly, param);
 					}
 					catch
 					{
-						satélliteAssembly = null;
+						satelliteAssembly = null;
 					}
 				}
 			}
-			return satélliteAssembly;
+			return satelliteAssembly;
 		}
 
 		//---------------------------------------------------------------------------------------------------
@@ -529,13 +529,13 @@ namespace C1.Win.Localization
 			}
 			if (str == null)
 			{
-				Assembly satélliteAssembly = GetSatelliteAssembly(assembly, cultureName);
-				if (satélliteAssembly != null)
+				Assembly satelliteAssembly = GetSatelliteAssembly(assembly, cultureName);
+				if (satelliteAssembly != null)
 				{
-					string name = FindResourceName(satélliteAssembly, resName);
+					string name = FindResourceName(satelliteAssembly, resName);
 					if (name != null)
 					{
-						str = satélliteAssembly.GetManifestResourceStream(name + ".resources");
+						str = satelliteAssembly.GetManifestResourceStream(name + ".resources");
 					}
 				}
 			}
