@@ -78,10 +78,6 @@ namespace C1.Win.Localization
 			{
 				alltypes = e.Types;
 			}
-			catch (Exception)
-			{
-				throw;
-			}
 			foreach (Type type in alltypes)
 			{
 				// The first class named Strings that has readable static ResourceManager and
@@ -253,8 +249,7 @@ namespace C1.Win.Localization
 			if (!SkipUserResources)
 			{
 				string cn;
-				ResourceManager rm1 = rm;
-				if (rm1 != null)
+				if (rm != null)
 				{
 					cn = culture.Name;
 					while (true)
@@ -264,7 +259,7 @@ namespace C1.Win.Localization
 						{
 							// createIfNotExists is true and tryParents is false: parents are
 							// walked here explicitly, so one set per level is read.
-							ResourceSet resSet1 = rm1.GetResourceSet(ci, true, false);
+							ResourceSet resSet1 = rm.GetResourceSet(ci, true, false);
 							if (resSet1 != null)
 							{
 								foreach (DictionaryEntry de in resSet1)
