@@ -466,9 +466,9 @@ namespace C1.Win.Localization
 					}
 					try
 					{
-						Object blank = Enum.GetValues(s_StackCrawlMarkType).GetValue(0);
+						Object stackCrawlMark = Enum.GetValues(s_StackCrawlMarkType).GetValue(0);
 						object[] param =
-							new object[] { simpleName + ".resources", culture, null, false, blank };
+							new object[] { simpleName + ".resources", culture, null, false, stackCrawlMark };
 						satelliteAssembly = (Assembly)s_InternalGetSatelliteAssemblyMI.Invoke(assembly, param);
 					}
 					catch
