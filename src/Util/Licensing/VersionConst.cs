@@ -1,6 +1,3 @@
-using System.Security.Permissions;
-using SmartAssembly.Attributes;
-
 namespace C1.Util.Licensing
 {
     internal static class VersionConst

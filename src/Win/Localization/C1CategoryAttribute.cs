@@ -1,5 +1,4 @@
 using System;
-using SmartAssembly.Attributes;
 
 namespace C1.Win.Localization
 {
