@@ -114,10 +114,10 @@ namespace C1.Win.Localization
 			{
 				s_StackCrawlMarkTypeRef = null;
 			}
-			Type RuntimeAssemblyType = typeof(Assembly).Assembly.GetType("System.Reflection.RuntimeAssembly", false);
-			if (RuntimeAssemblyType != null && s_StackCrawlMarkType != null && s_StackCrawlMarkTypeRef != null)
+			Type runtimeAssemblyType = typeof(Assembly).Assembly.GetType("System.Reflection.RuntimeAssembly", false);
+			if (runtimeAssemblyType != null && s_StackCrawlMarkType != null && s_StackCrawlMarkTypeRef != null)
 			{
-				s_GetSimpleNameMI = RuntimeAssemblyType.GetMethod(
+				s_GetSimpleNameMI = runtimeAssemblyType.GetMethod(
 					"GetSimpleName",
 					BindingFlags.Instance | BindingFlags.NonPublic,
 					null,
@@ -126,7 +126,7 @@ namespace C1.Win.Localization
 				// succeeds.
 				ParameterModifier pmod = new ParameterModifier(5);
 				pmod[4] = true;
-				s_InternalGetSatelliteAssemblyMI = RuntimeAssemblyType.GetMethod(
+				s_InternalGetSatelliteAssemblyMI = runtimeAssemblyType.GetMethod(
 					"InternalGetSatelliteAssembly",
 					BindingFlags.Instance | BindingFlags.NonPublic,
 					null,
